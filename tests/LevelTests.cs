@@ -72,6 +72,7 @@ public class LevelTests
 	public void HitShipExplodesRisesAndBlinks()
 	{
 		Load();
+		GameObject.Find("Shield").SetActive(false);
 		Vector3 camera = player.mainCamera.transform.position;
 		Hit(enemy.transform);
 		Assert.Null(GameObject.FindWithTag("live3"));
