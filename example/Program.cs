@@ -99,9 +99,7 @@ public static class Scenes
 			else if (field.FieldType == typeof(string[]))
 				field.SetValue(script, Enumerable.Range(1, 4).Select(i => field.Name + " line " + i).ToArray());
 			else if (field.Name == "los")
-			{
 				field.SetValue(script, Template("los"));
-			}
 		}
 		return script;
 	}
