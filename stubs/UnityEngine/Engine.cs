@@ -47,7 +47,6 @@ namespace UnityEngine
 					wait.run();
 			}
 			objects.RemoveAll(g => g.destroyed);
-			waits.RemoveAll(wait => wait.owner.gameObject.destroyed);
 			Input.pressed.Clear();
 		}
 
@@ -72,12 +71,16 @@ namespace UnityEngine
 						now.Add((colliders[i], colliders[j]));
 			foreach ((Collider a, Collider b) in now.Except(touching).ToList())
 			{
-				foreach (MonoBehaviour script in a.gameObject.components.OfType<MonoBehaviour>().ToList())
-					script.SendIfAwake("OnTriggerEnter", b);
-				foreach (MonoBehaviour script in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-					script.SendIfAwake("OnTriggerEnter", a);
+				Enter(a, b);
+				Enter(b, a);
 			}
 			touching = now;
+		}
+
+		static void Enter(Collider side, Collider other)
+		{
+			foreach (MonoBehaviour script in side.gameObject.components.OfType<MonoBehaviour>().ToList())
+				script.SendIfAwake("OnTriggerEnter", other);
 		}
 
 		static bool Overlap(Collider a, Collider b)
