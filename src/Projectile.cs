@@ -64,6 +64,7 @@ public class Projectile : MonoBehaviour
         {
             Instantiate(explosionPrefab, transform.position, transform.rotation);
             otherObject.gameObject.SetActive(false); //disable child of the enemy
+            Destroy(this.gameObject);
         }
     }
 }

@@ -178,6 +178,7 @@ public class Unicorn : MonoBehaviour {
 				}
 				
 				// let the unicorn follow the player
+			if (player != null)
 			   transform.position = new Vector3(Mathf.Lerp(transform.position.x, player.transform.position.x, Time.deltaTime * 1f), transform.position.y, Mathf.Lerp(transform.position.z, player.transform.position.z, Time.deltaTime * 1));
 			}
 			
@@ -197,7 +198,8 @@ public class Unicorn : MonoBehaviour {
 					// we need to know where the player will be approximately, so we save his position as the
 					// place towards which the unicorn is going to be walking.
 					
-					playerRamPosition = player.transform.position;
+					if (player != null)
+						playerRamPosition = player.transform.position;
 				}
 			}
 			
@@ -213,6 +215,7 @@ public class Unicorn : MonoBehaviour {
 			   	   // Both axes must match to end the charge.
 			   	   if ((int) transform.position.z == (int)playerRamPosition.z) {
 			   		 state = State.Standing;
+			   		 stateTime = Time.time;
 			   	   }
 			   }
 			}

@@ -85,21 +85,42 @@ public class UnicornTests
 		Assert.InRange(slime.velocity.y, 15.5f, 16f);
 	}
 
-	[Fact]
-	public void RamStopsOnContact()
+	// Loads until the first attack is a ram, and steps until it has charged past z 6.
+	void LoadAndRam(bool withWall)
 	{
 		do
 		{
 			Load();
-			GameObject wall = new GameObject("Wall");
-			wall.transform.position = new Vector3(0, 4, 5);
-			wall.AddComponent<Collider>();
+			if (withWall)
+			{
+				GameObject wall = new GameObject("Wall");
+				wall.transform.position = new Vector3(0, 4, 5);
+				wall.AddComponent<Collider>();
+			}
 			RunUntil(() => body.position.y > 5 || body.position.z < 6, 20);
 		}
 		while (body.position.y > 5);
+	}
+
+	[Fact]
+	public void RamStopsOnContact()
+	{
+		LoadAndRam(true);
 		float stopped = body.position.z;
 		for (int frame = 0; frame < 100; frame++)
 			Engine.Step(0.02f);
 		Assert.Equal(stopped, body.position.z);
+	}
+
+	// Reaching the target point restarts the wait: a jump comes after 3 s at least, a ram after 6.
+	[Fact]
+	public void AfterARamReachesItsTargetItWaitsBeforeTheNextAttack()
+	{
+		LoadAndRam(false);
+		RunUntil(() => body.position.z < 1, 5);
+		float reached = Time.time;
+		Vector3 at = body.position;
+		RunUntil(() => !body.position.Equals(at), 15);
+		Assert.True(Time.time - reached > (body.position.y > at.y ? 3 : 6));
 	}
 }
