@@ -149,8 +149,7 @@ using System.Collections;
 			    {
 			    	// The icon tag uses the count before decrementing: with 3 lives, "live3" is
 			    	// removed and lives becomes 2.
-			    	var temp = GameObject.FindWithTag("live" + lives);
-			    	Destroy(temp);
+			    	Destroy(GameObject.FindWithTag("live" + lives));
                     lives--;
 			    	// Only a main Enemy hit sends the enemy back; a child hit leaves it in place.
 			    	enemy.SetPositionAndSpeed();
@@ -158,8 +157,7 @@ using System.Collections;
 						StartCoroutine( DestroyShip());
 			    }
 				else if (otherObject.tag == "Enemychild" && state == State.Playing) {
-					var temp = GameObject.FindWithTag("live" + lives);
-					Destroy(temp);
+					Destroy(GameObject.FindWithTag("live" + lives));
 					lives--;
 
 					StartCoroutine(DestroyShip());
