@@ -241,7 +241,7 @@ public class Unicorn : MonoBehaviour {
 			}
 			if (state == State.Slime) {
 				// create a new instance of a slime prefab
-				GameObject newSlime = Instantiate(slimePrefab) as GameObject;
+				GameObject newSlime = Instantiate(slimePrefab);
 				// set the position of this object to the slime spawn position
 				newSlime.transform.position = slimeSpawnPoint.position;
 				// A world-space impulse of 16 up and 2 back along z. The resulting speed depends
@@ -295,7 +295,7 @@ public class Unicorn : MonoBehaviour {
 		/// </summary>
 		Rigidbody createBubblegum () {
 			// create a new instance of a bubble gum prefab
-			GameObject newBubbleGum = Instantiate(bubblegumPrefab) as GameObject;
+			GameObject newBubbleGum = Instantiate(bubblegumPrefab);
 			// set the position of this object to the gun's projectile spawn position
 			newBubbleGum.transform.position = bubblegumSpawnPoint.position;
 			// return its Rigidbody component
