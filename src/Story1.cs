@@ -72,7 +72,7 @@ public class Story1 : MonoBehaviour {
 			if (currentSpeech < speech1.Length)
 			{
 				yield return new WaitForSeconds(2);
-				text.text = text.text.ToString() + "\n" + speech1[currentSpeech];
+				text.text = text.text + "\n" + speech1[currentSpeech];
 				currentSpeech++;
 				StartCoroutine(nextSpeech1());
 			}
@@ -94,7 +94,7 @@ public class Story1 : MonoBehaviour {
 			if (currentSpeech % 3 == 0) {	// the speechbuble has only three lines
 				text.text = "\n" + speech[currentSpeech];
 			} else {
-				text.text = text.text.ToString() + "\n" + speech[currentSpeech];
+				text.text = text.text + "\n" + speech[currentSpeech];
 			}
 			currentSpeech++;
 			if (currentSpeech < speech.Length)

@@ -72,7 +72,7 @@ public class Story2 : MonoBehaviour {
 			if (currentSpeech % 3 == 0) {	// the speechbuble has only three lines
 				text.text = "\n" + speech[currentSpeech];
 			} else {
-				text.text = text.text.ToString() + "\n" + speech[currentSpeech];
+				text.text = text.text + "\n" + speech[currentSpeech];
 			}
 			currentSpeech++;
 			if (currentSpeech < speech.Length)

@@ -76,7 +76,7 @@ public class Story3 : MonoBehaviour
 
         else
         {
-            text.text = text.text.ToString() + "\n" + speech[currentSpeech];
+            text.text = text.text + "\n" + speech[currentSpeech];
         }
 
         currentSpeech++;
