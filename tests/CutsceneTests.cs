@@ -1,4 +1,4 @@
-// The cutscenes (jobs 7 to 11), in the scenes that the start builds, each speech four lines long.
+// The cutscenes, in the scenes that the start builds, each speech four lines long.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The shooter levels (jobs 1 to 6), in the scene that the start builds.
+// The shooter levels, in the scene that the start builds.
 using UnityEngine;
 using Xunit;
 

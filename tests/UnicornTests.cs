@@ -1,4 +1,4 @@
-// The unicorn boss (jobs 12 and 13), in the scene that the start builds: the player at z 0, the
+// The unicorn boss, in the scene that the start builds: the player at z 0, the
 // unicorn at z 10 on the ground.
 using System;
 using UnityEngine;
